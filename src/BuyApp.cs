@@ -16,6 +16,13 @@ public class BuyApp : MonoBehaviour {
         InAppPurchaseInGame.IAPOnPurchaseSuccess += OnPurchaseSuccess;
     }
 
+    // The events are static, so each visit's handlers must go with its shop.
+    void OnDestroy()
+    {
+        InAppPurchaseInGame.IAPOnPurchaseFailed -= OnPurchaseFail;
+        InAppPurchaseInGame.IAPOnPurchaseSuccess -= OnPurchaseSuccess;
+    }
+
 
     #region BuyApp
 

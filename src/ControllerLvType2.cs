@@ -122,8 +122,8 @@ public class ControllerLvType2 : MonoBehaviour
         isBoss = true;
         while (currentBoss < bossCount)
         {
-            // Only the boss counter gates this, but no shown code lowers countBoss, so once
-            // bossInScene bosses have spawned, no more can spawn.
+            // Only the boss counter gates this; Boss1Health and Boss2Health lower it on death, so the
+            // next boss spawns once one has died.
             if (countEnemy.GetBoss() < bossInScene)
             {
                 // The first boos1 bosses use type 1 from the left; the rest use type 2 from the

@@ -140,6 +140,10 @@ public class PlayerController : MonoBehaviour
             }
         }
     }
+    private void Update()
+    {
+        ControllerPlayerKeyBoard();
+    }
     void ControllerPlayerKeyBoard()
     {
         if (Input.GetKeyDown(KeyCode.Space) && Mathf.Abs(moveX) > 0)

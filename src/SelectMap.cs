@@ -34,12 +34,12 @@ public class SelectMap : MonoBehaviour
         RefreshData();
     }
     /// <summary>
-    /// Map i is unlocked when i &lt;= GetMap(); with GetMap() = 2, the first three images get
-    /// unlock sprites. Both sprite lists need at least listImage.Count entries.
+    /// Map i is unlocked when i &lt;= GetAllowUnlockMap(), the progress that wins store; with 2, the
+    /// first three images get unlock sprites. Both sprite lists need at least listImage.Count entries.
     /// </summary>
     public void RefreshData()
     {
-        currentmap = Database.instance.GetMap();
+        currentmap = Database.instance.GetAllowUnlockMap();
         for (int i = 0; i < listImage.Count; i++)
         {
             if (i <= currentmap)
@@ -50,6 +50,18 @@ public class SelectMap : MonoBehaviour
             {
                 listImage[i].GetComponent<Image>().sprite = spriteLock[i];
             }
+        }
+    }
+    /// <summary>
+    /// A map button: an unlocked map i is stored as level i + 4, and the shop opens; its Play goes
+    /// through the loading screen into that level. A locked map does nothing.
+    /// </summary>
+    public void ButtonSelectMap(int map)
+    {
+        if (map <= currentmap)
+        {
+            Database.instance.SetSelectMap(map + 4);
+            SceneManager.LoadScene(3);
         }
     }
     public void ButtonBackToMain()
