@@ -54,4 +54,156 @@ public class LevelTests
             Assert.Contains("Map1: button, image Map1Unlocked", play.Do("click " + button));
         }
     }
+
+    static PlayerController Controller => Play.Player.GetComponent<PlayerController>();
+    static PlayerHealth Health => Play.Player.GetComponent<PlayerHealth>();
+    static bool State(string name) => Play.Player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(name);
+
+    static Play ToLevelWithItems()
+    {
+        var play = new Play();
+        play.ToShop().Do("click ButtonSellBigBlood", "click ButtonSellSmallBlood", "click ButtonSellSkill", "click ButtonPlayGame", "wait 6.5");
+        Assert.StartsWith("scene 4", play.screen);
+        Assert.Contains("TextCoin: text \"50\"", play.screen);
+        return play;
+    }
+
+    [Fact]
+    public void ThePlayerMovesJumpsFightsShieldsUsesTheSkillAndHealsAndEnemiesFightBackAndDieForCoins()
+    {
+        using (Play play = ToLevelWithItems())
+        {
+            play.Do("wait 0.5", "click Protect");
+            Health.AddDamge(100, 0);
+            Assert.Equal(3000, Health.currentHealth);
+            play.Do("wait 2.1");
+            Health.AddDamge(2500, 0);
+            Assert.Equal(500, Health.currentHealth);
+            play.Do("wait 0.5", "click SmallBlood");
+            Assert.Equal(1500, Health.currentHealth);
+            play.Do("click BigBlood");
+            Assert.Equal(3000, Health.currentHealth);
+            Assert.Contains("TextBigBlood: text \"0\"", play.screen);
+            Assert.Contains("TextSmallBlood: text \"0\"", play.screen);
+            play.Do("click BigBlood");
+            Assert.Equal(3000, Health.currentHealth);
+
+            play.Do("click Skill");
+            Assert.True(State("Skill"));
+            Assert.Equal(0, Database.instance.GetSkill());
+            Assert.Contains("ImageSkill: image fill 1.00", play.screen);
+            Assert.NotEqual(Play.Player.transform.position.x, GameObject.FindGameObjectWithTag("Camera").transform.position.x);
+            play.Do("wait 2.5");
+            Assert.Equal(Play.Player.transform.position.x, GameObject.FindGameObjectWithTag("Camera").transform.position.x);
+            play.Do("click Skill");
+            Assert.False(State("Skill"));
+
+            play.Do("wait 0.5", "click Attack");
+            Assert.True(State("Punch1"));
+            play.Do("wait 0.6", "click Attack");
+            Assert.True(State("Kick"));
+            play.Do("wait 1.5", "click Attack");
+            Assert.True(State("Punch1"));
+
+            Collider2D superPunch = GameObject.Find("HitSuperPunch").GetComponent<Collider2D>();
+            play.Do("wait 1", "click SuperPunch");
+            Assert.True(State("SuperPunch"));
+            for (int i = 0; i < 50 && !superPunch.enabled; i++)
+            {
+                play.Do("wait 0.02");
+            }
+            Assert.True(superPunch.enabled);
+            play.Do("wait 0.2");
+            Assert.False(superPunch.enabled);
+
+            play.Do("wait 1", "down Button_Right", "wait 0.5", "up Button_Right");
+            Assert.InRange(Play.Player.transform.position.x, 2, 3);
+            play.Do("down Button_Left", "up Button_Left");
+            Assert.False(Controller.facingRight);
+            Assert.True(Play.Player.transform.localScale.x < 0);
+
+            float ground = Play.Player.transform.position.y;
+            play.Do("down Button_Right", "down Button_Damge", "wait 0.2", "up Button_Damge", "up Button_Right");
+            Assert.True(Play.Player.transform.position.y > ground + 1);
+            Assert.False(Controller.isGround);
+            play.Do("wait 2");
+            Assert.True(Controller.isGround);
+            Assert.Equal(ground, Play.Player.transform.position.y, 3);
+
+            // Enemies walk up and attack; held attacks kill them for their coins.
+            play.Do("down Button_Damge");
+            for (int i = 0; i < 100 && Play.Coins == 50; i++)
+            {
+                play.Do("wait 0.5");
+            }
+            Assert.True(Health.currentHealth < 3000);
+            Assert.True(Play.Coins > 50);
+            Assert.Contains("TextCoin: text \"" + Play.Coins + "\"", play.Do("wait 0.1"));
+        }
+    }
+
+    [Fact]
+    public void TheKeysJumpPunchShieldSuperPunchAndUseTheSkill()
+    {
+        using (var play = new Play())
+        {
+            play.ToLevel().Do("wait 0.5", "key Q");
+            Assert.True(State("Punch1"));
+            play.Do("wait 1", "key W");
+            Assert.True(Controller.protect);
+            play.Do("wait 2.1", "key E");
+            Assert.True(State("SuperPunch"));
+            play.Do("wait 1", "key R");
+            Assert.True(State("Skill"));
+            play.Do("wait 2.5", "down Button_Right", "key Space");
+            Assert.False(Controller.isGround);
+            play.Do("up Button_Right", "wait 2");
+            Assert.True(Controller.isGround);
+        }
+    }
+
+    static void Die(Play play)
+    {
+        for (int i = 0; i < 100 && !play.screen.Contains("MenuLose"); i++)
+        {
+            play.Do("wait 5");
+        }
+        Assert.Contains("MenuLose", play.screen);
+        Assert.True(Health.currentHealth <= 0);
+    }
+
+    [Fact]
+    public void ThePlayersDeathMutesTheLevelAndOpensTheLoseMenuWhoseButtonsLeadToTheShopAndMapSelection()
+    {
+        using (var play = new Play())
+        {
+            play.ToLevel();
+            Die(play);
+            Assert.True(State("Die"));
+            Assert.True(GameObject.FindGameObjectWithTag("LevelController").GetComponent<AudioSource>().mute);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.StartsWith("scene 3", play.Do("click ButtonPlayAgain"));
+            Assert.StartsWith("scene 4", play.Do("click ButtonPlayGame", "wait 6.5"));
+            Die(play);
+            Assert.StartsWith("scene 2", play.Do("click ButtonExit"));
+        }
+    }
+
+    [Fact]
+    public void PauseStopsTimeContinueClosesTheMenuAfterAMomentAndExitLeadsToMapSelection()
+    {
+        using (var play = new Play())
+        {
+            Assert.Contains("MenuPause", play.ToLevel().Do("click PauseGame"));
+            Assert.True(GameObject.Find("MenuPause").GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("OpenPause"));
+            float paused = Time.time;
+            play.Do("wait 1");
+            Assert.Equal(paused, Time.time);
+            play.Do("click ButtonContinue");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Contains("MenuPause", play.Do("wait 0.3"));
+            Assert.DoesNotContain("MenuPause", play.Do("wait 0.1"));
+            Assert.StartsWith("scene 2", play.Do("click PauseGame", "click ButtonExit"));
+        }
+    }
 }
