@@ -177,6 +177,9 @@ public class MenuTests
             play.Do("wait 6", "click GamePlay");
             AudioSource music = BGSounds.instance.GetComponent<AudioSource>();
             Assert.True(music.isPlaying);
+            play.Do("click ButtonBackToMain", "click GamePlay");
+            Assert.Single(World.objects, o => o.name == "BGSounds");
+            Assert.True(music.isPlaying);
             play.Do("click Map0");
             Assert.True(music.isPlaying);
             play.Do("click ButtonPlayGame", "wait 0.5");

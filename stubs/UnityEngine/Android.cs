@@ -21,7 +21,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return className + "(" + string.Join(", ", constructorArgs) + ")";
+            return constructorArgs.Length == 0 ? className : className + "(" + string.Join(", ", constructorArgs) + ")";
         }
 
         object Record(string method, object[] args)
