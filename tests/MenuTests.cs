@@ -94,19 +94,18 @@ public class MenuTests
             play.ToShop().Do("click ButtonShopCoin", "wait 0.1");
             Assert.Contains("PanelShopCoin", play.screen);
             Assert.DoesNotContain("PanelShopCoin", play.Do("click ButtonResetPanel"));
-            foreach (string failure in new[] { "closed", "500 Internal Server Error" })
+            void RefusedWithoutTheCoinPanel()
             {
-                using (failure == "closed" ? null : Play.Serve(failure))
-                {
-                    if (failure == "closed")
-                    {
-                        Play.ServeNothing();
-                    }
-                    play.Do("click ButtonShopCoin", "wait 0.1");
-                    Assert.Contains("PanelNoInternet", play.screen);
-                    Assert.DoesNotContain("PanelShopCoin", play.screen);
-                    Assert.DoesNotContain("PanelNoInternet", play.Do("click ButtonResetPanel"));
-                }
+                play.Do("click ButtonShopCoin", "wait 0.1");
+                Assert.Contains("PanelNoInternet", play.screen);
+                Assert.DoesNotContain("PanelShopCoin", play.screen);
+                Assert.DoesNotContain("PanelNoInternet", play.Do("click ButtonResetPanel"));
+            }
+            Play.ServeNothing();
+            RefusedWithoutTheCoinPanel();
+            using (Play.Serve("500 Internal Server Error"))
+            {
+                RefusedWithoutTheCoinPanel();
             }
         }
     }
