@@ -51,11 +51,13 @@ namespace UnityEngine
             float dt = Time.deltaTime;
             List<BoxCollider2D> colliders = World.objects.Where(o => o.activeInHierarchy)
                 .SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(c => c.enabled).ToList();
-            List<BoxCollider2D> grounds = colliders.Where(c => !c.isTrigger && c.body == null).ToList();
-            foreach (Rigidbody2D body in colliders.Select(c => c.body).Where(b => b != null).Distinct().ToList())
+            // Each collider's body is looked up once a step.
+            Dictionary<BoxCollider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.body);
+            List<BoxCollider2D> grounds = colliders.Where(c => !c.isTrigger && bodies[c] == null).ToList();
+            foreach (Rigidbody2D body in bodies.Values.Where(b => b != null).Distinct().ToList())
             {
                 body.velocity.y -= 9.81f * body.gravityScale * dt;
-                List<BoxCollider2D> solids = colliders.Where(c => !c.isTrigger && c.body == body).ToList();
+                List<BoxCollider2D> solids = colliders.Where(c => !c.isTrigger && bodies[c] == body).ToList();
                 List<float> before = solids.Select(s => s.Bottom).ToList();
                 body.transform.position += (Vector3)(body.velocity * dt);
                 for (int i = 0; i < solids.Count; i++)
@@ -79,7 +81,7 @@ namespace UnityEngine
                     BoxCollider2D a = colliders[i].id < colliders[j].id ? colliders[i] : colliders[j];
                     BoxCollider2D b = a == colliders[i] ? colliders[j] : colliders[i];
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (a.transform.root == b.transform.root || (!trigger && a.body != null && b.body != null)
+                    if (a.transform.root == b.transform.root || (!trigger && bodies[a] != null && bodies[b] != null)
                         || a.Left > b.Right + Touch || b.Left > a.Right + Touch || a.Bottom > b.Top + Touch || b.Bottom > a.Top + Touch)
                     {
                         continue;
