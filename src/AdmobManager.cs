@@ -23,7 +23,7 @@ public class AdmobManager : MonoBehaviour {
     string videoIosId;
     #endregion
 
-    bool checkAddCoin;
+    bool checkAddCoin = true;
 
     //---------------------------------------------------------
 

@@ -111,11 +111,14 @@ public class MenuTests
     }
 
     [Fact]
-    public void ARewardedAdGivesFiveHundredCoinsFromTheShopAndAfterTheCheck()
+    public void ARewardedAdGivesFiveHundredCoinsFromTheShopAndAfterTheCheckAndAnAdClosedUnrewardedGivesNone()
     {
         using (var play = new Play())
         {
-            play.ToShop().Do("click ButtonWatchAds");
+            play.ToShop();
+            AdmobManager.instance.HandleRewardBasedVideoClosed(null, System.EventArgs.Empty);
+            Assert.Equal(1000, Play.Coins);
+            play.Do("click ButtonWatchAds");
             Assert.Equal(1500, Play.Coins);
             Play.ServeNothing();
             play.Do("click ButtonAds", "wait 0.1");
