@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Runs one level: spawns enemies in three tiers, then bosses, and shows the win menu once every
-/// spawned foe is gone.
+/// foe, bosses included, has spawned and is gone.
 /// </summary>
 public class ControllerLvType1 : MonoBehaviour
 {
@@ -21,6 +21,7 @@ public class ControllerLvType1 : MonoBehaviour
     [SerializeField]
     private int e1, e2, enemyInScene;
     private int currentEnemy;
+    private int currentBoss;
     [SerializeField]
     private AudioSource audioSource;
     [SerializeField]
@@ -53,9 +54,9 @@ public class ControllerLvType1 : MonoBehaviour
         {
             StartCoroutine(SpawnBoss());
         }
-        // Win requires the spawn quota to be reached, so an empty field before all enemies have
-        // spawned does not count as a win.
-        if ((countEnemy.GetBossAndEnemy() < 1) && (currentEnemy >= enemyCount))
+        // Win requires the spawn quotas to be reached, so an empty field before all enemies and
+        // bosses have spawned does not count as a win.
+        if ((countEnemy.GetBossAndEnemy() < 1) && (currentEnemy >= enemyCount) && (currentBoss >= bossCount))
         {
             // This condition stays true on every later frame, so YouWon is started repeatedly
             // until timeScale reaches 0.
@@ -132,6 +133,7 @@ public class ControllerLvType1 : MonoBehaviour
             yield return new WaitForSeconds(UnityEngine.Random.Range(5f, 12f));
             Instantiate(bossObject, new Vector3(-20, -1f, 0), Quaternion.identity);
             countEnemy.SetBossAndEnemy(1);
+            currentBoss++;
         }
     }
 }

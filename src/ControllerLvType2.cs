@@ -53,7 +53,7 @@ public class ControllerLvType2 : MonoBehaviour
         {
             StartCoroutine(SpawnBoss());
         }
-        if ((countEnemy.GetBossAndEnemy() < 1) && (currentEnemy >= enemyCount))
+        if ((countEnemy.GetBossAndEnemy() < 1) && (currentEnemy >= enemyCount) && (currentBoss >= bossCount))
         {
             StartCoroutine(YouWon());
         }

@@ -55,6 +55,35 @@ public class LevelTests
         }
     }
 
+    [Theory]
+    [InlineData(0, 35)]
+    [InlineData(1, 40)]
+    public void AFieldClearedBeforeEveryBossHasComeIsNoWin(int map, int enemyCount)
+    {
+        using (var play = new Play())
+        {
+            play.ToLevel(map);
+            var seen = new List<GameObject>();
+            var bosses = new List<GameObject>();
+            for (int i = 0; i < 400 && !play.screen.Contains("MenuWin"); i++)
+            {
+                List<GameObject> enemies = Tagged("Enemy");
+                seen.AddRange(enemies.Except(seen));
+                enemies.ForEach(e => e.GetComponent<EnemyHealth>().AddDamge(1000));
+                List<GameObject> live = Tagged("Boss").Concat(Tagged("Boss2")).ToList();
+                bosses.AddRange(live.Except(bosses));
+                // Bosses fall only once every enemy has come, so the field empties before the last boss does.
+                if (seen.Count == enemyCount)
+                {
+                    live.ForEach(b => b.GetComponent<Boss1Health>().AddDamge(1000));
+                }
+                play.Do("wait 0.5");
+            }
+            Assert.Contains("MenuWin", play.screen);
+            Assert.Equal(map + 1, bosses.Count);
+        }
+    }
+
     static PlayerController Controller => Play.Player.GetComponent<PlayerController>();
     static PlayerHealth Health => Play.Player.GetComponent<PlayerHealth>();
     static bool State(string name) => Play.Player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(name);
