@@ -35,6 +35,7 @@ public class ShareAndRate : MonoBehaviour {
 
         //convert to jpg
         byte[] bytes = tex.EncodeToJPG();
+        Destroy(tex);
 
 
         // Save to persistend Location
