@@ -1,4 +1,4 @@
-// Scenes 4 and 5, the levels of maps 0 and 1 (DESIGN.md section 2). The values are chosen so that a
+// Scenes 4 and 5, the levels of maps 0 and 1. The values are chosen so that a
 // player who holds the attack button, and walks up to each boss, wins.
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,5 @@
 // The start program: the engine's part. It registers the scene builders, loads scene 0, runs the
-// frames, takes taps and keys as typed commands and prints the screen as text (DESIGN.md section 7).
+// frames, takes taps and keys as typed commands and prints the screen as text.
 using System;
 using System.Globalization;
 using System.IO;

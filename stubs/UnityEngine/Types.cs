@@ -1,5 +1,5 @@
 // Stand-in for Unity's value types, time, input, settings, audio and animation (plain C#): only the
-// members that the scripts and the start program call. DESIGN.md section 3 gives its rules.
+// members that the scripts and the start program call.
 using System;
 using System.Collections.Generic;
 using System.IO;
