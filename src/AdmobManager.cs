@@ -58,12 +58,8 @@ public class AdmobManager : MonoBehaviour {
     // Khoi tao Banner ads
     private void RequestBanner()
     {
-        string adUnitId;
-
-        adUnitId = bannerAndroidID;
-
         //tao baner Ads
-        bannerView = new BannerView(adUnitId, AdSize.Banner, AdPosition.Top);
+        bannerView = new BannerView(bannerAndroidID, AdSize.Banner, AdPosition.Top);
 
         //tao request load Ads banner
         AdRequest request = new AdRequest.Builder().Build();
@@ -99,15 +95,11 @@ public class AdmobManager : MonoBehaviour {
     {
         while(!rewardBasedVideo.IsLoaded())
         {
-
-            string adUnitId;
-            adUnitId = videoAndroidId;
-
             //tao request Ads
             AdRequest request = new AdRequest.Builder().Build();
 
             //load Ads video reward
-            rewardBasedVideo.LoadAd(request, adUnitId);
+            rewardBasedVideo.LoadAd(request, videoAndroidId);
 
             yield return new WaitForSeconds(.15f);
         }

@@ -81,8 +81,7 @@ public class ControllerLvType1 : MonoBehaviour
         audioSource.mute = true;
         // The map index is the build index minus 3, e.g. scene 4 unlocks map 1; SetAllowUnlockMap
         // only ever raises the stored value.
-        int a = SceneManager.GetActiveScene().buildIndex;
-        Database.instance.SetAllowUnlockMap(a-3);
+        Database.instance.SetAllowUnlockMap(SceneManager.GetActiveScene().buildIndex - 3);
         yield return new WaitForSeconds(0.3f);
         menuWin.SetActive(true);
         Time.timeScale = 0;

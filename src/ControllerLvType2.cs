@@ -74,8 +74,7 @@ public class ControllerLvType2 : MonoBehaviour
     IEnumerator YouWon()
     {
         audioSource.mute = true;
-        int a = SceneManager.GetActiveScene().buildIndex;
-        Database.instance.SetAllowUnlockMap(a - 3);
+        Database.instance.SetAllowUnlockMap(SceneManager.GetActiveScene().buildIndex - 3);
         yield return new WaitForSeconds(0.3f);
         menuWin.SetActive(true);
         Time.timeScale = 0;

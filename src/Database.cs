@@ -122,8 +122,7 @@ public class Database : MonoBehaviour
     {
         // Coins are added, not set; pass a negative value to spend. There is no check against a
         // negative balance.
-        int x = GetCoin();
-        PlayerPrefs.SetInt(countCoin, (x + coin));
+        PlayerPrefs.SetInt(countCoin, GetCoin() + coin);
      
     }
 
@@ -136,8 +135,7 @@ public class Database : MonoBehaviour
 
     public void SetBigBlood(int bigBlood)
     {
-        int x = GetBigBlood();
-        PlayerPrefs.SetInt(countBigBlood, (x + bigBlood));
+        PlayerPrefs.SetInt(countBigBlood, GetBigBlood() + bigBlood);
     }
 
     public int GetBigBlood()
@@ -149,8 +147,7 @@ public class Database : MonoBehaviour
 
     public void SetSmallBlood(int smallBlood)
     {
-        int x = GetSmallBlood();
-        PlayerPrefs.SetInt(countSmallBlood, (x + smallBlood));
+        PlayerPrefs.SetInt(countSmallBlood, GetSmallBlood() + smallBlood);
     }
 
     public int GetSmallBlood()
@@ -162,8 +159,7 @@ public class Database : MonoBehaviour
 
     public void SetSkill(int skill)
     {
-        int x = GetSkill();
-        PlayerPrefs.SetInt(countSkill, (x + skill));
+        PlayerPrefs.SetInt(countSkill, GetSkill() + skill);
     }
 
     public int GetSkill()

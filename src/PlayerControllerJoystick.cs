@@ -174,8 +174,7 @@ public class PlayerControllerJoystick : MonoBehaviour
         pauseMenu.SetActive(true);
         Time.timeScale = 0;
 
-        GameObject paus = GameObject.Find("PanelPause");
-        paus.GetComponentInParent<PauseScripts>().OpenMenu();
+        GameObject.Find("PanelPause").GetComponentInParent<PauseScripts>().OpenMenu();
     }
 
 

@@ -55,8 +55,7 @@ public class PlayerHealth : MonoBehaviour {
     IEnumerator PlayerDie()
     {
 
-        GameObject audioMute = GameObject.FindGameObjectWithTag("LevelController");
-        audioMute.GetComponent<AudioSource>().mute = true;
+        GameObject.FindGameObjectWithTag("LevelController").GetComponent<AudioSource>().mute = true;
         playerController.Die();
 
 
