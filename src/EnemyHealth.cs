@@ -24,7 +24,7 @@ public class EnemyHealth : MonoBehaviour
 
     public float currentHealth;
 
-    private bool isLive;
+    private bool isDie;
 
     private EnemyController enemyController;
     private GameObject countEnemy;
@@ -35,16 +35,16 @@ public class EnemyHealth : MonoBehaviour
         countEnemy = GameObject.FindGameObjectWithTag("LevelController");
         enemyController = GetComponent<EnemyController>();
         currentHealth = maxHealth;
-        isLive = false;
+        isDie = false;
     }
 
     // Update is called once per frame
     void Update()
     {
-        // isLive is a latch that ensures the death sequence runs only once.
-        if (currentHealth <= 0 && !isLive)
+        // isDie is a latch that ensures the death sequence runs only once.
+        if (currentHealth <= 0 && !isDie)
         {
-            isLive = true;
+            isDie = true;
             enemyController.EnemyDie();
             StartCoroutine(EnemyDie());
         }
