@@ -95,21 +95,21 @@ public class ControllerLvType1 : MonoBehaviour
             // again after the delay.
             if (countEnemy.GetEnemy() < enemyInScene)
             {
-                int p = UnityEngine.Random.Range(0, 2);
+                int side = UnityEngine.Random.Range(0, 2);
 
                 // Tier boundaries: indices below e1 use enemy 1, those from e1 up to e2 use enemy
                 // 2, and the rest use enemy 3.
                 if (currentEnemy < e1)
                 {
-                    Instantiate(enemyObject1, new Vector3(pos[p], -1f, 0), Quaternion.identity);
+                    Instantiate(enemyObject1, new Vector3(pos[side], -1f, 0), Quaternion.identity);
                 }
                 else if (currentEnemy >= e1 && currentEnemy < e2)
                 {
-                    Instantiate(enemyObject2, new Vector3(pos[p], -1f, 0), Quaternion.identity);
+                    Instantiate(enemyObject2, new Vector3(pos[side], -1f, 0), Quaternion.identity);
                 }
                 else if (currentEnemy >= e2)
                 {
-                    Instantiate(enemyObject3, new Vector3(pos[p], -1f, 0), Quaternion.identity);
+                    Instantiate(enemyObject3, new Vector3(pos[side], -1f, 0), Quaternion.identity);
                 }
                 currentEnemy++;
                 // Both counters must rise here, because EnemyHealth lowers both of them on death.

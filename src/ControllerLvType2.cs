@@ -86,24 +86,24 @@ public class ControllerLvType2 : MonoBehaviour
         {
             if (countEnemy.GetEnemy() < enemyInScene)
             {
-                int p = UnityEngine.Random.Range(0, 2);
+                int side = UnityEngine.Random.Range(0, 2);
 
                 // Tiers split at e1, e2 and e3; indices from e3 upward use enemy 4.
                 if (currentEnemy < e1)
                 {
-                    Instantiate(enemyObject1, new Vector3(pos[p], -1f, 0), Quaternion.identity);
+                    Instantiate(enemyObject1, new Vector3(pos[side], -1f, 0), Quaternion.identity);
                 }
                 else if (currentEnemy >= e1 && currentEnemy < e2)
                 {
-                    Instantiate(enemyObject2, new Vector3(pos[p], -1f, 0), Quaternion.identity);
+                    Instantiate(enemyObject2, new Vector3(pos[side], -1f, 0), Quaternion.identity);
                 }
                 else if (currentEnemy >= e2 && currentEnemy < e3)
                 {
-                    Instantiate(enemyObject3, new Vector3(pos[p], -1f, 0), Quaternion.identity);
+                    Instantiate(enemyObject3, new Vector3(pos[side], -1f, 0), Quaternion.identity);
                 }
                 else if (currentEnemy >= e3)
                 {
-                    Instantiate(enemyObject4, new Vector3(pos[p], -1f, 0), Quaternion.identity);
+                    Instantiate(enemyObject4, new Vector3(pos[side], -1f, 0), Quaternion.identity);
                 }
                 // Both counters must rise here, because EnemyHealth lowers both of them on death.
                 countEnemy.SetBossAndEnemy(1);

@@ -13,19 +13,19 @@ public class EnemyAttack : MonoBehaviour
     {
         if (other.gameObject.tag == "Player" && other.isTrigger)
         {
-            float value;
+            float huong;
             // The angle is 0 when the player is left of the attacker and 180 otherwise; it is
             // passed on to PlayerHealth along with the damage.
             if (other.transform.position.x < transform.position.x)
             {
-                value = 0;
+                huong = 0;
             }
             else
             {
-                value = 180;
+                huong = 180;
             }
             PlayerHealth playerHealth = other.gameObject.GetComponent<PlayerHealth>();
-            playerHealth.AddDamge(damge, value);
+            playerHealth.AddDamge(damge, huong);
         }
     }
 }

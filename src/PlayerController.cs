@@ -170,9 +170,9 @@ public class PlayerController : MonoBehaviour
     void FlipPlayer()
     {
         facingRight = !facingRight;
-        Vector2 Scale = transform.localScale;
-        Scale.x *= -1;
-        transform.localScale = Scale;
+        Vector2 scale = transform.localScale;
+        scale.x *= -1;
+        transform.localScale = scale;
     }
     public void Jump()
     {
